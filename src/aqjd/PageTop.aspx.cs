@@ -48,6 +48,8 @@ namespace aqjd
 
         private void LB_Logout_Click(object sender, System.EventArgs e)
         {
+            Session.Remove("LoginName");
+            Response.Redirect("PageTop.aspx");
         }
         private string GetFieldValue(string SelFieldName, string WhereFieldName, string WhereFieldValue, string TableName)
         {
