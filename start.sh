@@ -35,5 +35,5 @@ http {
 }
 CONF
 nginx -c "$run/nginx.conf"
-for i in $(seq 60); do curl -sf -o /dev/null 127.0.0.1:8080/aqjd/BLSafeCheck.aspx && break; sleep 1; done
+for i in $(seq 60); do curl -sf -o /dev/null 127.0.0.1:8080/aqjd/gsjjItem.aspx && break; sleep 1; done
 echo "aqjd: http://127.0.0.1:8080/aqjd/  melrafen: http://127.0.0.1:8080/melrafen/"
