@@ -6,7 +6,7 @@
 <asp:DataList id="DataList_Menu" runat="server" RepeatDirection="Horizontal">
 <ItemTemplate><asp:HyperLink id="HyperLink1" runat="server" /></ItemTemplate>
 </asp:DataList>
-<asp:LinkButton id="LB_Logout" runat="server" />
+用户：<%= userName %> <asp:LinkButton id="LB_Logout" runat="server" />
 </form>
 <form action="Item.aspx" method="post" target="_top">
 <input name="KEYWORD" type="text" /><input type="submit" value="搜索" />
