@@ -80,7 +80,7 @@ class TdsSession(TcpClient client, string dbFile)
     void Send(byte[] data)
     {
         int chunk = PacketSize - 8;
-        for (int pos = 0, id = 1; pos < data.Length || pos == 0; pos += chunk, id++)
+        for (int pos = 0, id = 1; ; pos += chunk, id++)
         {
             int len = Math.Min(chunk, data.Length - pos);
             bool last = pos + len >= data.Length;
@@ -205,7 +205,7 @@ class TdsSession(TcpClient client, string dbFile)
     }
 
     // T-SQL forms that SQLite lacks: SELECT TOP n, and + joining strings beside a quoted literal or a CAST.
-    public static string Adapt(string sql)
+    static string Adapt(string sql)
     {
         var top = Regex.Match(sql, @"^\s*select\s+top\s+(\d+)\s+(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         if (top.Success)
