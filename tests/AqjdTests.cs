@@ -91,11 +91,14 @@ public class AqjdTests
 	{
 		Site.Sql("delete from UserInfo");
 		Site.Insert("UserInfo", 1, "old", BLWebControl.DataFormat.ToMD5("secret"), "通过审核", "企业", "2020-01-01");
-		site.Get("aqjd/publicLogin.aspx");
+		Assert.DoesNotContain("Btn_Register", site.Get("aqjd/publicLogin.aspx"));
 		Assert.Contains("用户不存在或密码错误", site.Post("aqjd/publicLogin.aspx", "TbUserName", "old", "TbPass", "wrong", "Btn_Login", "登录"));
 		Assert.Contains("会员资格已经到期", site.Post("aqjd/publicLogin.aspx", "TbUserName", "old", "TbPass", "secret", "Btn_Login", "登录"));
 		site.Post("aqjd/publicLogin.aspx", "TbUserName", "old' --", "TbPass", "x", "Btn_Login", "登录");
 		AssertSafePage("/aqjd/");
+		site.Get("aqjd/publicLogin.aspx");
+		site.Post("aqjd/publicLogin.aspx", "TbUserName", "", "TbPass", "", "Btn_Cancel", "取消");
+		Assert.Equal("/aqjd/", site.Response.Headers.Location.OriginalString);
 	}
 
 	[Fact]

@@ -29,6 +29,11 @@ public class MelrafenTests
 		Assert.Contains("预售公示二", page);
 		Assert.DoesNotContain("未发布公示", page);
 		Assert.DoesNotContain("通知公示", page);
+		Assert.DoesNotContain("级别", page);
+		page = site.Get("melrafen/Content/v_ysgs.aspx?InfoType=YSGS&LevelCode=B");
+		Assert.Contains("级别", page);
+		Assert.Contains("预售公示二", page);
+		Assert.DoesNotContain("预售公示一", page);
 		page = site.Get("melrafen/Content/v_ysgs.aspx?InfoType=YSGS&KEYWORD=" + Uri.EscapeDataString("通知"));
 		Assert.Contains("通知公示", page);
 		Assert.DoesNotContain("预售公示一", page);
