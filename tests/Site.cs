@@ -10,7 +10,7 @@ using System.Text.RegularExpressions;
 /// </summary>
 public class Site
 {
-	public const string Conn = "Data Source=127.0.0.1,1433;Initial Catalog=CMS;User ID=sa;Password=sa";
+	public static readonly string Conn = System.Configuration.ConfigurationManager.AppSettings["ConnCMS"];
 
 	/// <summary>
 	/// Runs one statement with the values as @p0, @p1, ...
