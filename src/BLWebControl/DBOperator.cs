@@ -29,9 +29,7 @@ namespace BLWebControl
 
 		public DataSet ExeSqlForDataSet(string sql, string tableName)
 		{
-			DataSet ds = new DataSet();
-			new SqlDataAdapter(sql, conn).Fill(ds, tableName);
-			return ds;
+			return ExeSqlForDataSet(new SqlCommand(sql), tableName);
 		}
 
 		/// <summary>
