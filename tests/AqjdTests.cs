@@ -84,6 +84,7 @@ public class AqjdTests
 		Assert.Contains(">下载</a>", page);
 		Assert.DoesNotContain("注销", page);
 		Assert.Contains("<form action=\"Item.aspx\" method=\"post\" target=\"_top\">\n<input name=\"KEYWORD\"", page);
+		Site.AssertClosesItsConnection(() => site.Get("aqjd/PageTop.aspx"));
 	}
 
 	[Fact]
@@ -94,6 +95,7 @@ public class AqjdTests
 		Assert.DoesNotContain("Btn_Register", site.Get("aqjd/publicLogin.aspx"));
 		Assert.Contains("用户不存在或密码错误", site.Post("aqjd/publicLogin.aspx", "TbUserName", "old", "TbPass", "wrong", "Btn_Login", "登录"));
 		Assert.Contains("会员资格已经到期", site.Post("aqjd/publicLogin.aspx", "TbUserName", "old", "TbPass", "secret", "Btn_Login", "登录"));
+		Site.AssertClosesItsConnection(() => site.Post("aqjd/publicLogin.aspx", "TbUserName", "old", "TbPass", "wrong", "Btn_Login", "登录"));
 		site.Post("aqjd/publicLogin.aspx", "TbUserName", "old' --", "TbPass", "x", "Btn_Login", "登录");
 		AssertSafePage("/aqjd/");
 		site.Get("aqjd/publicLogin.aspx");
@@ -114,6 +116,7 @@ public class AqjdTests
 			Assert.Equal("127.0.0.1|可能存在攻击行为|非法字符串|/aqjd/Item.aspx?DO=x'", string.Join("|", reader[0], reader[1], reader[2], reader[3]));
 			Assert.False(reader.Read());
 		}
+		Site.AssertClosesItsConnection(() => site.Get("aqjd/BLSafeCheck.aspx?url=x"));
 	}
 
 	[Fact]
@@ -147,6 +150,7 @@ public class AqjdTests
 		Assert.Contains("href=\"/UploadFiles/a1.doc\"", page);
 		Assert.Contains("href=\"/UploadFiles/b2.doc\"", page);
 		Assert.Contains("<option value=\"D2\">安监站</option>", page);
+		Site.AssertClosesItsConnection(() => site.Get("aqjd/bgxz.aspx"));
 		page = site.Get("aqjd/bgxz.aspx?type=D2");
 		Assert.DoesNotContain("报建表", page);
 		Assert.Contains("验收表", page);

@@ -35,6 +35,20 @@ public class Site
 		Sql("insert into " + table + " values (" + string.Join(", ", values.Select((v, i) => "@p" + i)) + ")", values);
 	}
 
+	/// <summary>
+	/// Makes the request five times and checks that the site leaves at most one more connection
+	/// to the database open (established server sides of 127.0.0.1:1433 in /proc/net/tcp).
+	/// </summary>
+	public static void AssertClosesItsConnection(System.Action request)
+	{
+		System.Func<int> count = () => System.IO.File.ReadLines("/proc/net/tcp").Select(l => l.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries))
+			.Count(f => f[1] == "0100007F:0599" && f[3] == "01");
+		int before = count();
+		for (int i = 0; i < 5; i++)
+			request();
+		Xunit.Assert.InRange(count(), 0, before + 1);
+	}
+
 	readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
 	string lastPage = "";
 	public HttpResponseMessage Response;

@@ -41,6 +41,7 @@ namespace aqjd
                 (BLWebControl.SparkFunction2.GetConnectionStringByKey("ConnCMS"));
             db.Open();
             db.AddToDBLog(Request.UserHostAddress.ToString(),"可能存在攻击行为","非法字符串",Request["url"]);
+            db.Close();
             
         }
     }

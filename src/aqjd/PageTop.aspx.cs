@@ -82,6 +82,7 @@ namespace aqjd
                 hl.NavigateUrl = oDataSet.Tables["Data"].Rows[i]["Address"].ToString();
                 hl.Target = oDataSet.Tables["Data"].Rows[i]["Target"].ToString();
             }
+            this.webplatDB.Close();
         }
 
         private void Page_Load(object sender, System.EventArgs e)

@@ -46,6 +46,7 @@ namespace aqjd
 				SparkFunction2.BindPowerDataGrid(this.strConn,bindString,this.MyDataGrid);
 				DL_SSDW.SelectedValue = tempStr;
 			}
+			WebPlatDB.Close();
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -55,6 +55,7 @@ namespace aqjd
                     ;
 
                 DataSet ds = webplatDB.ExeSqlForDataSet(sql, "UserInfo");
+                webplatDB.Close();
 
                 if (ds.Tables[0].Rows.Count == 0)
                     this.Response.Write("<Script>alert('用户不存在或密码错误！请核实后重新登录！');</Script>");
