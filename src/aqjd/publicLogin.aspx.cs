@@ -74,7 +74,8 @@ namespace aqjd
                         System.Web.HttpContext.Current.Session.Add("LoginName", LoginName);
                         string strScript = "<script>if (opener.document != null && opener.document.body.id == 'Index') opener.document.frames.PageTop.location='PageTop.aspx';</script>";
                         this.Response.Write(strScript);
-                        this.Response.Redirect("../ManageCenter/ManageCenter.aspx");
+                        this.Response.Write("<script>location='../ManageCenter/ManageCenter.aspx';</script>");
+                        this.Response.End();
                     }
                     else
                         this.Response.Write("<Script>alert('您还没有通过审核，暂时不允许登录！');</Script>");
