@@ -169,6 +169,7 @@ public class AqjdTests
 		AddContent(2, "AQ", "BZHGL,", "安全行为主要内容", 1, "2026-02-01", "新内容\n第二行");
 		AddContent(3, "AQ", "BZHGL,", "安全行为主要内容", 0, "2026-03-01", "草稿");
 		Assert.Contains("<body>新内容<br>第二行</body>", site.Get("aqjd/WebUI/itemtext.aspx"));
+		Site.AssertClosesItsConnection(() => site.Get("aqjd/WebUI/itemtext.aspx"));
 		Assert.Contains("请在后台“安全监督要点”中添加相应的内容。", site.Get("aqjd/WebUI/itemtext.aspx?text=" + Uri.EscapeDataString("其他")));
 	}
 }

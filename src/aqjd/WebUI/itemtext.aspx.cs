@@ -43,6 +43,7 @@ namespace aqjd.WebUI
 			sql += string.Format(" and Info_TypeCode like '%{0},%'", "BZHGL");
 			sql += " order by info_fabushijian desc";
 			DataSet ds = db.ExeSqlForDataSet(sql,"contents");
+			db.Close();
 			if(ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
 				neiRong = "请在后台“安全监督要点”中添加相应的内容。" ;
 			else
