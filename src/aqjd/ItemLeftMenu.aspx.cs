@@ -48,8 +48,7 @@ namespace aqjd
                 this.DataList_LeftMenu.DataSource = SparkFunction2.CreateDataSource(strExeSql, this.webplatDB);
                 this.DataList_LeftMenu.DataBind();
                 this.Label1.Text = GetFieldValue("NodeName", "NodeId", strParentId, "SiteLeftMenu");
-                DataSet oDataSet = new DataSet();
-                oDataSet = this.webplatDB.ExeSqlForDataSet(strExeSql, "Data");
+                DataSet oDataSet = this.webplatDB.ExeSqlForDataSet(strExeSql, "Data");
                 for (int i = 0; i < this.DataList_LeftMenu.Items.Count; i++)
                 {
                     HyperLink hl = (HyperLink)this.DataList_LeftMenu.Items[i].FindControl("HyperLink1");

@@ -73,8 +73,7 @@ namespace aqjd
             this.DataList_Menu.DataSource = SparkFunction2.CreateDataSource(strExeSql, this.webplatDB);
             this.DataList_Menu.DataBind();
 
-            DataSet oDataSet = new DataSet();
-            oDataSet = this.webplatDB.ExeSqlForDataSet(strExeSql, "Data");
+            DataSet oDataSet = this.webplatDB.ExeSqlForDataSet(strExeSql, "Data");
             for (int i = 0; i < this.DataList_Menu.Items.Count; i++)
             {
                 HyperLink hl = (HyperLink)this.DataList_Menu.Items[i].FindControl("HyperLink1");
