@@ -40,7 +40,7 @@ namespace aqjd
             BLWebControl.DBOperator db = BLWebControl.DBOperatorFactory.GetDBOperator
                 (BLWebControl.SparkFunction2.GetConnectionStringByKey("ConnCMS"));
             db.Open();
-            db.AddToDBLog(Request.UserHostAddress.ToString(),"可能存在攻击行为","非法字符串",Request["url"]);
+            db.AddToDBLog(Request.UserHostAddress,"可能存在攻击行为","非法字符串",Request["url"]);
             db.Close();
             
         }

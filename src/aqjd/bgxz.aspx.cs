@@ -34,7 +34,7 @@ namespace aqjd
 			(this.MyDataGrid.Columns[3] as HyperLinkColumn).DataNavigateUrlField = "NewFileName";
 			(this.MyDataGrid.Columns[3] as HyperLinkColumn).DataNavigateUrlFormatString = sUploadPath + "{0}";
 			string bindString = "select MSS_UploadFiles. * from MSS_UploadFiles where 1=1 ";
-			if( TB_FileName.Text.Length>0) bindString += " and MSS_UploadFiles.FileName like '%"+TB_FileName.Text.ToString().Replace("'", "''")+"%'";
+			if( TB_FileName.Text.Length>0) bindString += " and MSS_UploadFiles.FileName like '%"+TB_FileName.Text.Replace("'", "''")+"%'";
 			string strExeSql;
 			if(!this.Page.IsPostBack)
 			{
@@ -80,8 +80,8 @@ namespace aqjd
 			else
 			{string strExeSql = "select MSS_UploadFiles.* from MSS_UploadFiles where 1=1 ";
 
-				if( TB_FileName.Text.Length>0) strExeSql += " and MSS_UploadFiles.FileName like '%"+TB_FileName.Text.ToString().Replace("'", "''")+"%'";
-				if( DL_SSDW.SelectedValue.ToString()!="") strExeSql += " and MSS_UploadFiles.DeptCode like '%"+DL_SSDW.SelectedValue.ToString().Replace("'", "''")+"%'";
+				if( TB_FileName.Text.Length>0) strExeSql += " and MSS_UploadFiles.FileName like '%"+TB_FileName.Text.Replace("'", "''")+"%'";
+				if( DL_SSDW.SelectedValue!="") strExeSql += " and MSS_UploadFiles.DeptCode like '%"+DL_SSDW.SelectedValue.Replace("'", "''")+"%'";
 
 				SparkFunction2.BindPowerDataGrid(this.strConn,strExeSql,this.MyDataGrid);
 			}

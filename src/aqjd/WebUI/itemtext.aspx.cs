@@ -23,11 +23,11 @@ namespace aqjd.WebUI
 
 		public void BindText()
 		{
-			if(Request["text"] == null || Request["text"].ToString() == "")
+			if(Request["text"] == null || Request["text"] == "")
 				_type = "安全行为主要内容";
 			else
 			{
-				_type = Request["text"].ToString();
+				_type = Request["text"];
 				if(BLWebControl.DataFormat.CheckSafeRequest(_type) == false)
 				{
 					BLWebControl.DataFormat.GotoSafePage(this.Page);
