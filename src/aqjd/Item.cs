@@ -302,13 +302,13 @@ namespace aqjd
 						iframe_url = "OnlineOffice/Dept/DeptInfo.aspx?DeptCode=DEPT_ZTBXH";
 						break;
 					default:
-						iframe_url = "Content/Content_List.Aspx?InfoType=" + HttpUtility.UrlEncode(cmdName, Response.ContentEncoding) + "";
+						iframe_url = "Content/Content_List.Aspx?InfoType=" + HttpUtility.UrlEncode(cmdName, Response.ContentEncoding);
 						break;
 				}
 			}
 
 			if (Request.Form["KEYWORD"]!="" && Request.Form["KEYWORD"]!=null)
-				iframe_url = "Content/Content_List.Aspx?KEYWORD=" + HttpUtility.UrlEncode(Request.Form["KEYWORD"], Response.ContentEncoding) + "";
+				iframe_url = "Content/Content_List.Aspx?KEYWORD=" + HttpUtility.UrlEncode(Request.Form["KEYWORD"], Response.ContentEncoding);
 
 			if (Request["do"]=="JGJJ")
 				iframe_url="Content/gsjjContent.aspx?text=机构职能";
