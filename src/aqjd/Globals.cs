@@ -1,5 +1,3 @@
-using System;
-
 namespace aqjd
 {
     using BLWebControl;
