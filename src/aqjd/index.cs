@@ -23,12 +23,10 @@ namespace aqjd
 
 		private void BindGrid()
 		{
-			DBOperator dbOper;
-
-			dbOper = Globals.CreateOperator();
+			DBOperator dbOper = Globals.CreateOperator();
 			string sql0 = "SELECT top 4 * FROM Contents WHERE (info_status = 1) AND  (InfoType = 'TZ') order by info_fabushijian  DESC";
 
-							badt.DataSource = SparkFunction2.CreateDataSource(sql0, dbOper);			
+			badt.DataSource = SparkFunction2.CreateDataSource(sql0, dbOper);			
 			badt.DataBind();
 
 

@@ -70,8 +70,7 @@ namespace aqjd
                         this.Response.Write("<Script>alert('您的会员资格已经到期，请到交易中心办理续费手续！');</Script>");
                     else if (UserVerify == "通过审核")
                     {
-                        object LoginName = sLoginName;
-                        System.Web.HttpContext.Current.Session.Add("LoginName", LoginName);
+                        System.Web.HttpContext.Current.Session.Add("LoginName", sLoginName);
                         string strScript = "<script>if (opener.document != null && opener.document.body.id == 'Index') opener.document.frames.PageTop.location='PageTop.aspx';</script>";
                         this.Response.Write(strScript);
                         this.Response.Write("<script>location='../ManageCenter/ManageCenter.aspx';</script>");

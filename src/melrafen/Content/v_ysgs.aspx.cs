@@ -49,8 +49,7 @@ namespace melrafen.Content
 					this.Response.End();
 				}
 				string KeyWord = SparkFunction2.CheckNullToEmpty(this.Request.QueryString["KEYWORD"]);
-				string strExeSql;
-				strExeSql = string.Concat("select ContentID,info_biaoti,info_fabushijian,info_jiezhishijian,info_status,info_level from ", this.infoView,
+				string strExeSql = string.Concat("select ContentID,info_biaoti,info_fabushijian,info_jiezhishijian,info_status,info_level from ", this.infoView,
 					" where info_status='1'  and info_typecode like '%", (base.InfoType ?? "").Replace("'", "''"), "%'");
 				if (base.RequestLevelCode != string.Empty)
 					strExeSql = strExeSql + " and info_level = '" + (base.RequestLevelCode ?? "").Replace("'", "''") + "'";
